@@ -371,8 +371,9 @@ namespace VMSWizz
                     var height = 10;
                     for (var row = 0; row < _rows; row++)
                     {
-                        // Each row starts at the control's own Left offset, not at 0.
-                        var l = this.Left;
+                        // Each row starts at the control's own left edge, 0, in the same
+                        // coordinates as the mouse and createBitmap.
+                        var l = 0;
                         var h = (this.Height - height - 40) / (_rows - row);
 
                         for (var col = 0; col < _cols; col++)
