@@ -1049,7 +1049,7 @@ namespace VMSWizz
             {
                 if (Properties.Settings.Default.mySQL)
                 {
-                    using (MySqlConnection conn = new MySqlConnection(utils.getConnStr()))
+                    MySqlConnection conn = new MySqlConnection(utils.getConnStr());
                     {
                         conn.Open();
                         using (MySqlCommand cmd = new MySqlCommand(sql, conn))
@@ -1062,14 +1062,14 @@ namespace VMSWizz
                                     cmd.Parameters.AddWithValue(p.Key, p.Value);
                                 }
                             }
-                            return cmd.ExecuteReader();
+                            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
                         }
                     }
                 }
 
                 else
                 {
-                    using (SqlConnection conn = new SqlConnection(utils.getConnStr()))
+                    SqlConnection conn = new SqlConnection(utils.getConnStr());
                     {
                         conn.Open();
                         using (SqlCommand cmd = new SqlCommand(sql, conn))
@@ -1082,7 +1082,7 @@ namespace VMSWizz
                                     cmd.Parameters.AddWithValue(p.Key, p.Value);
                                 }
                             }
-                            return cmd.ExecuteReader();
+                            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
                         }
                     }
                 }
