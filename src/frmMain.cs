@@ -212,6 +212,7 @@ namespace VMSWizz
             using (var b = new SolidBrush(c.color))
             {
                 e.Graphics.FillRectangle(b, e.Bounds.X + 2, e.Bounds.Y + 2, 40, e.Bounds.Height - 4);
+                e.Graphics.DrawRectangle(Pens.Gray, e.Bounds.X + 2, e.Bounds.Y + 2, 40, e.Bounds.Height - 4);
             }
             TextRenderer.DrawText(e.Graphics, c.colorNumber.ToString(), e.Font, new Point(e.Bounds.X + 48, e.Bounds.Y), e.ForeColor);
         }
