@@ -10,11 +10,6 @@ namespace VMSWizz.Tests
 {
     public class MessageTests
     {
-        static T part<T>(TabPage page, string name) where T : Control
-        {
-            return (T)page.Controls.Find(name, true)[0];
-        }
-
         /// <summary>
         /// Panel A with two dots, and panel B, a countdown of 42 for 2.5 s, with one.
         /// </summary>
@@ -26,17 +21,17 @@ namespace VMSWizz.Tests
             Window.click(form, "btnAddPanel");
             Window.grid(form).setPixelData(5, 6, 2);
             var b = Window.find<TabControl>(form, "tabPanels").TabPages[1];
-            part<NumericUpDown>(b, "time").Value = 2.5M;
-            part<ComboBox>(b, "type").SelectedIndex = 3;
-            part<NumericUpDown>(b, "countdown").Value = 42;
+            Window.find<NumericUpDown>(b, "time").Value = 2.5M;
+            Window.find<ComboBox>(b, "type").SelectedIndex = 3;
+            Window.find<NumericUpDown>(b, "countdown").Value = 42;
             return form;
         }
 
         static string[] panels(frmMain form)
         {
             return Window.find<TabControl>(form, "tabPanels").TabPages.Cast<TabPage>().Select(p =>
-                p.Text + " " + part<NumericUpDown>(p, "time").Value + " " + part<ComboBox>(p, "type").Text + " " + part<NumericUpDown>(p, "countdown").Value + " "
-                + string.Concat(Window.dots(part<clsPixel.PixelGridControl>(p, "grid")))).ToArray();
+                p.Text + " " + Window.find<NumericUpDown>(p, "time").Value + " " + Window.find<ComboBox>(p, "type").Text + " " + Window.find<NumericUpDown>(p, "countdown").Value + " "
+                + string.Concat(Window.dots(Window.find<clsPixel.PixelGridControl>(p, "grid")))).ToArray();
         }
 
         [Fact]
@@ -76,8 +71,8 @@ namespace VMSWizz.Tests
             var form = twoPanels();
             form.uploadMessage();
             var tabs = Window.find<TabControl>(form, "tabPanels");
-            var expected = part<clsPixel.PixelGridControl>(tabs.TabPages[0], "grid").getPixelDataUploadToServer("A", 0, 1.0M, "N", 0)
-                + part<clsPixel.PixelGridControl>(tabs.TabPages[1], "grid").getPixelDataUploadToServer("B", 1, 2.5M, "[", 42);
+            var expected = Window.find<clsPixel.PixelGridControl>(tabs.TabPages[0], "grid").getPixelDataUploadToServer("A", 0, 1.0M, "N", 0)
+                + Window.find<clsPixel.PixelGridControl>(tabs.TabPages[1], "grid").getPixelDataUploadToServer("B", 1, 2.5M, "[", 42);
             Assert.Equal(expected, dataAccess.ExecScalar("SELECT data FROM logopclocal.uploads ORDER BY ID DESC LIMIT 1"));
             Assert.StartsWith("^AN0000010~7", expected);
             Assert.Equal("Uploaded", Window.status(form, 1));

@@ -21,9 +21,9 @@ namespace VMSWizz.Tests
             return form;
         }
 
-        internal static T find<T>(Form form, string name) where T : Control
+        internal static T find<T>(Control parent, string name) where T : Control
         {
-            return (T)form.Controls.Find(name, true)[0];
+            return (T)parent.Controls.Find(name, true)[0];
         }
 
         internal static clsPixel.PixelGridControl grid(Form form)
