@@ -510,11 +510,11 @@ namespace VMSWizz
             {
                 try
                 { 
-                    int xstart = x;
+                    int xstart = 0;
                     int ystart = y;
                     int a = 0;   //for rows
                     int b = 12;   //letter and columns
-                    int msgstartetterstartat = 0;
+                    int msgstartetterstartat = ystart;
                     int space = 8;   //width of letter
 
                     int longestmesage = 0;
@@ -562,7 +562,6 @@ namespace VMSWizz
                             // Each glyph is drawn from the current line's top row. a walks down
                             // one grid row per glyph row.
                             a = msgstartetterstartat; 
-                            b = 0;
 
                             if (asciiCode == 32)
                             {
@@ -573,6 +572,7 @@ namespace VMSWizz
                             {
                                 int n = asciiCode - 33;
                                 space = Convert.ToInt16(fontData[n, 0]);
+                                b = 0;
                                 for (int t = 1; t < 100; t++)
                                 {
                                     if (fontData[n, t] == null)

@@ -52,6 +52,11 @@ namespace VMSWizz.Tests
             expected[1] = expected[1].Substring(0, 20) + "3" + expected[1].Substring(21);
             Assert.Equal(expected, Window.dots(grid));
 
+            // Written at column 3, row 1, each line starts at column 3.
+            Window.click(form, "btnEraseAll");
+            grid.doText(3, 1, clsFont.fontData, new[] { "I", "1" }, 4, "LEFT");
+            Assert.Equal(glyphs(('I', 3, 1), ('1', 3, 9)), Window.dots(grid));
+
             var ex = Assert.Throws<Exception>(() => grid.doText(0, 0, clsFont.fontData, new[] { "ABCDEFGHIJ" }, 4, "LEFT"));
             Assert.StartsWith("doText error.", ex.Message);
             form.Close();
