@@ -815,6 +815,7 @@ namespace VMSWizz
 
                         Bitmap b = new Bitmap(bmp, (int)(bmp.Width * ratio), (int)(bmp.Height * ratio));
                         bmp = new Bitmap(b);
+                        b.Dispose();
                     }
 
                     for (int y = 0; y < bmp.Height; y++)
@@ -853,6 +854,7 @@ namespace VMSWizz
                             }
                         }
                     }
+                    if (resizeBMP) bmp.Dispose();
                     this.Refresh();
                 }
 

@@ -269,7 +269,7 @@ namespace VMSWizz
         {
             using (var dialog = new OpenFileDialog { Filter = "Pictures|*.bmp;*.png;*.jpg;*.jpeg;*.gif|All files|*.*" })
             {
-                if (dialog.ShowDialog(this) == DialogResult.OK) run(() => currentGrid().loadPicto(new Bitmap(dialog.FileName), chkFit.Checked));
+                if (dialog.ShowDialog(this) == DialogResult.OK) run(() => { using (var bmp = new Bitmap(dialog.FileName)) currentGrid().loadPicto(bmp, chkFit.Checked); });
             }
         }
 
