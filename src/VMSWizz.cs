@@ -973,9 +973,10 @@ namespace VMSWizz
                         using (SqlDataAdapter da = new SqlDataAdapter(sqlcmd, conn))
                         {
                             SqlCommandBuilder scb = new SqlCommandBuilder(da);
-                            // On SQL Server, dt is filled from the select before updating, and an
-                            // explicit update command is taken so the timeout setting can be
-                            // applied to it.
+                            // On SQL Server, dt is filled from the select before updating, keeping
+                            // the pending changes, and an explicit update command is taken so the
+                            // timeout setting can be applied to it.
+                            da.FillLoadOption = LoadOption.PreserveChanges;
                             da.Fill(dt);
                             da.UpdateCommand = scb.GetUpdateCommand();
                             da.UpdateCommand.CommandTimeout = Properties.Settings.Default.SelectTimeOut;
@@ -1216,7 +1217,7 @@ namespace VMSWizz
                             var SQL = "SELECT COUNT(*) FROM logopclocal." + table + " WHERE ID > 0 AND " + table + ".dtg < @dt;";
                             if (((Convert.ToInt32(ExecScalar(SQL, para)) > 0)))
                             {
-                                string strSQL = "CREATE TABLE zz.arch_" + table + "_" + safeName(dt.Replace(":", "_").Replace("-", "_").Replace(" ", "_")) + " AS SELECT * FROM logopclocal." + table + " WHERE " + table + ".dtg < @dt;";
+                                string strSQL = "SELECT * INTO zz.arch_" + table + "_" + safeName(dt.Replace(":", "_").Replace("-", "_").Replace(" ", "_")) + " FROM logopclocal." + table + " WHERE " + table + ".dtg < @dt;";
                                 cmd.Connection = conn;
                                 cmd.CommandText = strSQL;
                                 cmd.Parameters.AddWithValue("@dt", dt);
