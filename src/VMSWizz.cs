@@ -4,8 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Drawing;
 using System.Linq;
-using System.Net.NetworkInformation;
-using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using MySql.Data.MySqlClient;
@@ -79,7 +77,6 @@ namespace VMSWizz
                 _cols = columns;
                 _rows = rows;
 
-                _cols = columns;
                 pixels = new Pixel[_cols, _rows];
 
                 for (var y = 0; y < _rows; y++)
@@ -416,9 +413,7 @@ namespace VMSWizz
                                 // off cell is drawn as a black square only.
                                 if (pixels[x, y].IsOn)
                                 {
-                                    var black = new SolidBrush(Color.Black);
-                                    e.Graphics.FillRectangle(black, pixels[x, y].Bounds);
-                                    black.Dispose();
+                                    e.Graphics.FillRectangle(Brushes.Black, pixels[x, y].Bounds);
 
                                     var brush = new SolidBrush(pixels[x, y].PixelColor);
                                     e.Graphics.FillEllipse(brush, pixels[x, y].Bounds);
@@ -587,8 +582,7 @@ namespace VMSWizz
                                     string st = fontData[n, t].Substring(fontData[n, t].Length - space);
                                     for (int g = 0; g < (space); g++)
                                     {
-                                        var ss = st.Substring(g, 1);
-                                        int pixel = Convert.ToInt32(ss);
+                                        int pixel = Convert.ToInt32(st.Substring(g, 1));
                                         if (pixel == 1)
                                         {
                                             pixels[x + g + xstart, a].IsOn = true;
@@ -641,22 +635,17 @@ namespace VMSWizz
             {
                 try
                 {
-                    System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                    StringBuilder sb = new StringBuilder();
                     if (panelLetter != "A")
                         sb.Append(">");
                     sb.Append("^");
                     sb.Append(panelLetter);
                     sb.Append(typeOfPanel);
-                    {
-                        var ss = countDownValue.ToString("D3");
-                        sb.Append(ss);
-                    }
+                    sb.Append(countDownValue.ToString("D3"));
                     // Time is sent in tenths, so 1.5 becomes 15 and is written as "0015". Values
                     // over 9999 tenths need more than 4 digits.
                     int speed = Convert.ToInt32(time * 10);
-                    string str;
-                    str = speed.ToString("d4");
-                    sb.Append(str);
+                    sb.Append(speed.ToString("d4"));
                     sb.Append("~");
                     for (int rows = 0; rows < _rows; rows++)
                     {
@@ -698,7 +687,7 @@ namespace VMSWizz
             {
                 try
                 {
-                    System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                    StringBuilder sb = new StringBuilder();
                     sb.Append(">");
                     sb.Append(panelletter);
                     sb.Append("t");
@@ -842,7 +831,7 @@ namespace VMSWizz
                                     int r = (c.R > 128) ? 1 : 0;
                                     int g = (c.G > 128) ? 1 : 0;
                                     int b = (c.B > 128) ? 1 : 0;
-                                    var cc = (((r * 4) + (g * 2) + (b * 1)));
+                                    var cc = r * 4 + g * 2 + b;
                                     pixels[x, y].ColorNumber = cc;
                                     pixels[x, y].IsOn = true;
                                     pixels[x, y].PixelColor = colors[cc];
@@ -1183,7 +1172,7 @@ namespace VMSWizz
                             // The count runs through ExecScalar on its own connection, before cmd
                             // is used.
                             var SQL = "SELECT COUNT(*) FROM logopclocal." + table + " WHERE ID > 0 AND "+ table + ".dtg < @dt;";
-                            if (((Convert.ToInt32(ExecScalar(SQL, para)) > 0)))
+                            if (Convert.ToInt32(ExecScalar(SQL, para)) > 0)
                             {
                                 // The copy is made before the delete, so rows exist in the archive
                                 // before they leave the live table. In the table name, ':', '-'
@@ -1215,7 +1204,7 @@ namespace VMSWizz
                         using (SqlCommand cmd = new SqlCommand())
                         {
                             var SQL = "SELECT COUNT(*) FROM logopclocal." + table + " WHERE ID > 0 AND " + table + ".dtg < @dt;";
-                            if (((Convert.ToInt32(ExecScalar(SQL, para)) > 0)))
+                            if (Convert.ToInt32(ExecScalar(SQL, para)) > 0)
                             {
                                 string strSQL = "SELECT * INTO zz.arch_" + table + "_" + safeName(dt.Replace(":", "_").Replace("-", "_").Replace(" ", "_")) + " FROM logopclocal." + table + " WHERE " + table + ".dtg < @dt;";
                                 cmd.Connection = conn;
