@@ -365,21 +365,21 @@ namespace VMSWizz
             {
                 try
                 {
-                    var height = 10;
+                    var top = 10;
                     for (var row = 0; row < _rows; row++)
                     {
                         // Each row starts at the control's own left edge, 0, in the same
                         // coordinates as the mouse and createBitmap.
-                        var l = 0;
-                        var h = (this.Height - height - 40) / (_rows - row);
+                        var left = 0;
+                        var h = (this.Height - top - 40) / (_rows - row);
 
                         for (var col = 0; col < _cols; col++)
                         {
-                            var w = (this.Width - l - 20) / (_cols - col);
-                            pixels[col, row].Bounds = new Rectangle(l, height, w, h);
-                            l += w;
+                            var w = (this.Width - left - 20) / (_cols - col);
+                            pixels[col, row].Bounds = new Rectangle(left, top, w, h);
+                            left += w;
                         }
-                        height += h;
+                        top += h;
                     }
                     base.OnResize(e);
                 }
@@ -506,57 +506,56 @@ namespace VMSWizz
                 try
                 { 
                     int xstart = 0;
-                    int ystart = y;
-                    int a = 0;   //for rows
-                    int b = 12;   //letter and columns
-                    int msgstartetterstartat = ystart;
-                    int space = 8;   //width of letter
+                    int row = 0;
+                    int glyphRows = 12;
+                    int lineTop = y;
+                    int letterWidth = 8;
 
-                    int longestmesage = 0;
-                    int longestrowwidth = 0;
+                    int longestMessage = 0;
+                    int longestRow = 0;
                     int rownumber = 0;
                     foreach (string s in msg)
                     {
-                        if (s.Length > longestmesage)
+                        if (s.Length > longestMessage)
                         {
-                            longestmesage = s.Length;
-                            longestrowwidth = rownumber;
+                            longestMessage = s.Length;
+                            longestRow = rownumber;
                         }
                         rownumber++;
                     }
 
                     foreach (string s in msg)
                     {
-                        var tt = s.ToUpper();
+                        var line = s.ToUpper();
                         //get centre
                         if (align == "CENTER")
                         {
-                            var er = 0;
-                            foreach (char ar in tt)
+                            var lineWidth = 0;
+                            foreach (char ch in line)
                             {
-                                var asciiCode = (byte)ar;
+                                var asciiCode = (byte)ch;
                                 if (asciiCode == 32)
                                 {
                                     xstart += 2;
-                                    er += 2;
+                                    lineWidth += 2;
                                 }
 
                                 else if (asciiCode < 91 && asciiCode > 32)
                                 {
                                     var n = asciiCode - 33;
-                                    int lttwidth = Convert.ToInt16(fontData[n, 0]);
-                                    er += (lttwidth + 1);
+                                    int width = Convert.ToInt16(fontData[n, 0]);
+                                    lineWidth += width + 1;
                                 }
                             }
-                            xstart = (_cols / 2) - (er / 2);
+                            xstart = (_cols / 2) - (lineWidth / 2);
                         }
 
-                        foreach (char c in tt)
+                        foreach (char c in line)
                             {
                             byte asciiCode = (byte)c;
-                            // Each glyph is drawn from the current line's top row. a walks down
+                            // Each glyph is drawn from the current line's top row. row walks down
                             // one grid row per glyph row.
-                            a = msgstartetterstartat; 
+                            row = lineTop; 
 
                             if (asciiCode == 32)
                             {
@@ -566,28 +565,28 @@ namespace VMSWizz
                             else if (asciiCode < 91 && asciiCode > 32)
                             {
                                 int n = asciiCode - 33;
-                                space = Convert.ToInt16(fontData[n, 0]);
-                                b = 0;
+                                letterWidth = Convert.ToInt16(fontData[n, 0]);
+                                glyphRows = 0;
                                 for (int t = 1; t < 100; t++)
                                 {
                                     if (fontData[n, t] == null)
                                     {
                                         break;
                                     }
-                                    b++;
+                                    glyphRows++;
 
-                                    // Only the last `space` characters of each font row are used,
+                                    // Only the last `letterWidth` characters of each font row are used,
                                     // so wider stored strings are allowed if they are padded on
                                     // the left.
-                                    string st = fontData[n, t].Substring(fontData[n, t].Length - space);
-                                    for (int g = 0; g < (space); g++)
+                                    string bits = fontData[n, t].Substring(fontData[n, t].Length - letterWidth);
+                                    for (int g = 0; g < letterWidth; g++)
                                     {
-                                        int pixel = Convert.ToInt32(st.Substring(g, 1));
+                                        int pixel = Convert.ToInt32(bits.Substring(g, 1));
                                         if (pixel == 1)
                                         {
-                                            pixels[x + g + xstart, a].IsOn = true;
-                                            pixels[x + g + xstart, a].PixelColor = colors[colornum];
-                                            pixels[x + g + xstart, a].ColorNumber = colornum;
+                                            pixels[x + g + xstart, row].IsOn = true;
+                                            pixels[x + g + xstart, row].PixelColor = colors[colornum];
+                                            pixels[x + g + xstart, row].ColorNumber = colornum;
                                         }
 
                                         else
@@ -597,23 +596,23 @@ namespace VMSWizz
                                             // cells under the glyph box.
                                             if (!Properties.Settings.Default.OverlayText)
                                             {
-                                                pixels[x + g + xstart, a].IsOn = false;
-                                                pixels[x + g + xstart, a].PixelColor = Color.Black;
-                                                pixels[x + g + xstart, a].ColorNumber = 0;
+                                                pixels[x + g + xstart, row].IsOn = false;
+                                                pixels[x + g + xstart, row].PixelColor = Color.Black;
+                                                pixels[x + g + xstart, row].ColorNumber = 0;
                                             }
                                         }
                                     }
-                                    a++;
+                                    row++;
                                 }
                                 // One blank column follows each glyph.
-                                xstart = xstart + space + 1;
+                                xstart = xstart + letterWidth + 1;
                             }
                         }
 
                         // The next line starts below this one. The gap is the row count of the
                         // last glyph drawn in the line plus 1. xstart is reset for the next line,
                         // and the x argument is still added to it.
-                        msgstartetterstartat = msgstartetterstartat + b + 1;
+                        lineTop = lineTop + glyphRows + 1;
                         xstart = 0;
                     }
                     this.Refresh();
