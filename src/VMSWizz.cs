@@ -801,9 +801,7 @@ namespace VMSWizz
                         var ratioh = (float)_rows / bmp.Height;
                         var ratio = Math.Min(ratiow, ratioh);
 
-                        Bitmap b = new Bitmap(bmp, (int)(bmp.Width * ratio), (int)(bmp.Height * ratio));
-                        bmp = new Bitmap(b);
-                        b.Dispose();
+                        bmp = new Bitmap(bmp, (int)(bmp.Width * ratio), (int)(bmp.Height * ratio));
                     }
 
                     for (int y = 0; y < bmp.Height; y++)
@@ -830,10 +828,10 @@ namespace VMSWizz
                                     int r = (c.R > 128) ? 1 : 0;
                                     int g = (c.G > 128) ? 1 : 0;
                                     int b = (c.B > 128) ? 1 : 0;
-                                    var cc = r * 4 + g * 2 + b;
-                                    pixels[x, y].ColorNumber = cc;
+                                    var colorNumber = r * 4 + g * 2 + b;
+                                    pixels[x, y].ColorNumber = colorNumber;
                                     pixels[x, y].IsOn = true;
-                                    pixels[x, y].PixelColor = colors[cc];
+                                    pixels[x, y].PixelColor = colors[colorNumber];
                                 }
                             }
                             else
